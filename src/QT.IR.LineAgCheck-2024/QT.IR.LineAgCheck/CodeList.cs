@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace ZenviNo
+{
+    enum savetype
+    {
+        day,
+        month,
+        year
+    }
+}
