@@ -11,7 +11,6 @@ using System.Threading;
 using Controls;
 using System.IO;
 using System.Linq;
-using Ookii.Dialogs.WinForms;
 namespace ZenviNo
 {
     [Serializable]
