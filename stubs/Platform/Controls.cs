@@ -45,7 +45,6 @@ namespace Controls
 
         public HWindow_Final()
         {
-            DoubleBuffered = true;
             BackColor = Color.Black;
         }
 
