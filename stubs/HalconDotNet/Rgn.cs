@@ -185,7 +185,10 @@ namespace HalconDotNet
             return Where(R0, C0, H, W, (r, c) => !outside[(r - R0 + 1) * w + c - C0 + 1]);
         }
 
-        /// <summary>Thinning (Zhang-Suen) to a one pixel wide, 8-connected skeleton.</summary>
+        /// <summary>
+        /// Thinning to a one pixel wide, 8-connected skeleton: border pixels of one side at a time
+        /// (north, south, east, west) are removed while they are neither end points nor joints.
+        /// </summary>
         internal Rgn Skeleton()
         {
             int h = H + 2, w = W + 2;
@@ -195,22 +198,18 @@ namespace HalconDotNet
             while (changed)
             {
                 changed = false;
-                for (int step = 0; step < 2; step++)
+                foreach (int side in new[] { -w, w, 1, -1 })
                 {
                     var remove = new List<int>();
-                    for (int r = 1; r < h - 1; r++)
-                        for (int c = 1; c < w - 1; c++)
-                        {
-                            int k = r * w + c;
-                            if (!p[k]) continue;
-                            // P2..P9: north, north-east, east, ... , north-west
-                            bool[] n = { p[k - w], p[k - w + 1], p[k + 1], p[k + w + 1], p[k + w], p[k + w - 1], p[k - 1], p[k - w - 1] };
-                            int count = n.Count(x => x), trans = 0;
-                            for (int i = 0; i < 8; i++) if (!n[i] && n[(i + 1) % 8]) trans++;
-                            bool a = step == 0 ? !(n[0] && n[2] && n[4]) : !(n[0] && n[2] && n[6]);
-                            bool b = step == 0 ? !(n[2] && n[4] && n[6]) : !(n[0] && n[4] && n[6]);
-                            if (count >= 2 && count <= 6 && trans == 1 && a && b) remove.Add(k);
-                        }
+                    for (int k = w; k < h * w - w; k++)
+                    {
+                        if (!p[k] || p[k + side] || k % w == 0 || k % w == w - 1) continue;
+                        // the eight neighbours in turn: north, north-east, east, ..., north-west
+                        bool[] n = { p[k - w], p[k - w + 1], p[k + 1], p[k + w + 1], p[k + w], p[k + w - 1], p[k - 1], p[k - w - 1] };
+                        int count = n.Count(x => x), trans = 0;
+                        for (int i = 0; i < 8; i++) if (!n[i] && n[(i + 1) % 8]) trans++;
+                        if (count >= 2 && count <= 6 && trans == 1) remove.Add(k);
+                    }
                     foreach (int k in remove) p[k] = false;
                     changed |= remove.Count > 0;
                 }
