@@ -83,7 +83,12 @@ namespace HalconDotNet
                 case "inner_radius": feature = g => g.InnerRadius(); break;
                 default: throw new HalconException("unknown shape feature " + features);
             }
-            return new HRegion(Regions.Where(g => feature(g) >= min && feature(g) <= max).ToList());
+            double low = min, high = max;
+            return new HRegion(Regions.Where(g =>
+            {
+                double value = feature(g);
+                return value >= low && value <= high;
+            }).ToList());
         }
 
         public HTuple Area => new HTuple(Regions.Select(g => (double)g.Area).ToArray());
