@@ -197,7 +197,6 @@ namespace LineAgCheck.Tests
         public static readonly TheoryData<string, int, int, Action<Graphics>> Defects = new TheoryData<string, int, int, Action<Graphics>>
         {
             { "No glue", 200, 0, null },
-            { "/CF top breaking of glue", 200, 260, g => g.FillRectangle(Background, 300, 200, 21, 31) },
             { "/Hole", 190, 290, g => g.FillEllipse(Background, 300, 215, 41, 41) },
             { "/CF bottom no glue", 200, 230, null },
         };
@@ -210,6 +209,55 @@ namespace LineAgCheck.Tests
             tool.LoadFrom();
             Assert.False(tool.ExeModule());
             Assert.Contains(reason, Result(flow));
+        }
+
+        /// <summary>Glue in pieces: all but the largest piece are marked as defects (胶体缺陷).</summary>
+        public static readonly TheoryData<string, Action<Graphics>, double> Breaks = new TheoryData<string, Action<Graphics>, double>
+        {
+            // a thin bridge at the CF bottom's top row joins two blocks; the max box cuts it: left block 181×61 in the box
+            { "Breaking of glue", g => { g.FillRectangle(Background, 301, 200, 20, 61); g.FillRectangle(Glue, 300, 228, 22, 5); }, 181 * 61 },
+            // a gap in the CF top step: left piece 200×31, right piece 220×31
+            { "/CF top breaking of glue", g => g.FillRectangle(Background, 300, 200, 21, 31), 200 * 31 },
+            // a blob left of the glue, in the middle rows of the CF bottom: 91×20
+            { "/CF bottom breaking of glue", g => { g.FillRectangle(Background, 100, 200, 100, 61); g.FillRectangle(Glue, 90, 241, 91, 20); }, 91 * 20 },
+        };
+
+        [Theory]
+        [MemberData(nameof(Breaks))]
+        public void BrokenGlueMarksAllButTheLargestPiece(string reason, Action<Graphics> draw, double defect)
+        {
+            var tool = NewTool(Image(draw: draw), out var flow);
+            tool.LoadFrom();
+            Assert.False(tool.ExeModule());
+            Assert.Contains(reason, Result(flow));
+            var marked = Assert.Single(tool.OutputParams, p => p.Key == "胶体缺陷");
+            Assert.Equal(defect, ((HRegion)marked.Value).Area[0]);
+        }
+
+        [Fact]
+        public void EdgeLineOnTheCfBottomIsLeftOut()
+        {
+            // a dark line as wide as the CF bottom box at its top, then a bright gap, then the glue
+            var tool = NewTool(Image(200, 278, draw: g => { g.FillRectangle(Background, 100, 231, 441, 48); g.FillRectangle(Glue, 80, 231, 481, 20); g.FillRectangle(Glue, 100, 259, 441, 20); }), out var flow);
+            Assert.True(tool.ExeModule());
+            Assert.Equal("OK", Result(flow));
+        }
+
+        [Fact]
+        public void StepLengthsAreMeasuredOnTheLongestPieceOfEachSlice()
+        {
+            // notches split slices: from the top in the CF top step (rows 200-215), from the left in the CF bottom (rows 255-265)
+            var tool = NewTool(Image(200, 300, draw: g => { g.FillRectangle(Background, 300, 200, 21, 16); g.FillRectangle(Background, 100, 255, 101, 11); }), out var flow);
+            Program.SetBoxes(tool, new double[] { 150, 120, 360, 520 }, TopBox, new double[] { 230, 80, 340, 560 });
+            Assert.True(tool.ExeModule());
+            var form = UI_LineAGcheck.Instance;
+            Assert.Equal("329", form.cTextBox13.TextStr); // CF top: (4·219 + 4·440) / 8 rows
+            Assert.Equal("58", form.cTextBox4.TextStr); // CF bottom: (25·33 + 75·67) / 100 columns, the lower piece where split
+
+            // a CF top narrower than CheckLength: its slices stay on one row, the last one gives the column reference
+            tool = NewTool(Image(231, 270, draw: g => g.FillRectangle(Glue, 320, 200, 81, 31)), out flow);
+            Assert.True(tool.ExeModule());
+            Assert.Equal("177", form.cTextBox7.TextStr); // CF bottom's last slice (column 497) less the CF top's column 320
         }
 
         [Fact]

@@ -642,14 +642,14 @@ namespace ZenviNo
                         for (int j = 0; j < hXLD1.CountObj(); j++)
                         {
 
-                            if (maxarea < hXLD1.Area) { maxarea = (int)hXLD1.Area; k=j; }
+                            if (maxarea < hXLD1.SelectObj(j + 1).Area) { maxarea = (int)hXLD1.SelectObj(j + 1).Area; k=j; }
                         }
                         hXLD1 = hXLD1.SelectObj(k + 1);
                     }
                     hXLD1.GetRegionPoints(out HRow, out HCol);
                     if (HRow.Length > 0)
                     {
-                        if (i == CheckLength)
+                        if (i == CheckLength - 1)
                         {
                             Collid0col = HCol[0];
                         }
@@ -725,14 +725,14 @@ namespace ZenviNo
                         for (int j = 0; j < hXLD1.CountObj(); j++)
                         {
 
-                            if (maxarea < hXLD1.Area) { maxarea = (int)hXLD1.Area; k = j; }
+                            if (maxarea < hXLD1.SelectObj(j + 1).Area) { maxarea = (int)hXLD1.SelectObj(j + 1).Area; k = j; }
                         }
                         hXLD1 = hXLD1.SelectObj(k + 1);
                     }
                     hXLD1.GetRegionPoints(out HRow, out HCol);
                     if (HRow.Length > 0)
                     {
-                        if (CheckLength == i)
+                        if (CheckLength - 1 == i)
                         {
                             Collid4Y = HCol[0];
                         }
@@ -1604,7 +1604,7 @@ namespace ZenviNo
                                 double maxheigh = 0;
                                 for (int i = 0; i < Cholidregion0.CountObj(); i++)
                                 {
-                                    tolAear = Cholidregion0.Area;
+                                    tolAear = Cholidregion0.SelectObj(i + 1).Area;
                                     if (maxheigh < tolAear) maxheigh = tolAear;
                                 }
                                 for (int i = 0; i < Cholidregion0.CountObj(); i++)
@@ -2034,7 +2034,7 @@ namespace ZenviNo
                                 double maxheigh = 0;
                                 for (int i = 0; i < Cholidregion3.CountObj(); i++)
                                 {
-                                    Aear1 = Cholidregion3.Area;
+                                    Aear1 = Cholidregion3.SelectObj(i + 1).Area;
                                     if (maxheigh < Aear1) maxheigh = Aear1;
                                 }
                                 for (int i = 0; i < Cholidregion3.CountObj(); i++)
@@ -2278,6 +2278,7 @@ namespace ZenviNo
                                     {
                                         Cholidregion4 = Cholidregion4.Difference(threshold5);
                                         Cholidregion4 = Cholidregion4.SelectShape("area", "and", Minacear1, tolMaxacear);
+                                        i--; count--;
                                     }
                                     else
                                     {
@@ -2299,7 +2300,7 @@ namespace ZenviNo
                                             }
                                             else
                                             {
-                                                if (!(rowBegin4 - p0Row < 20) && !(p0Row - rowEnd4 < 20))
+                                                if (!(p0Row - rowBegin4 < 20) && !(rowEnd4 - p0Row < 20))
                                                 {
                                                     Icount++;
                                                     temprengion.Add(Cholidregion4.SelectObj(i + 1));
