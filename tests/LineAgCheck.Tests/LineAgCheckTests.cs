@@ -247,7 +247,7 @@ namespace LineAgCheck.Tests
         public void StepLengthsAreMeasuredOnTheLongestPieceOfEachSlice()
         {
             // notches split slices: from the top in the CF top step (rows 200-215), from the left in the CF bottom (rows 255-265)
-            var tool = NewTool(Image(200, 300, draw: g => { g.FillRectangle(Background, 300, 200, 21, 16); g.FillRectangle(Background, 100, 255, 101, 11); }), out var flow);
+            var tool = NewTool(Image(200, 300, draw: g => { g.FillRectangle(Background, 300, 200, 21, 16); g.FillRectangle(Background, 100, 255, 101, 11); }), out _);
             Program.SetBoxes(tool, new double[] { 150, 120, 360, 520 }, TopBox, new double[] { 230, 80, 340, 560 });
             Assert.True(tool.ExeModule());
             var form = UI_LineAGcheck.Instance;
@@ -255,7 +255,7 @@ namespace LineAgCheck.Tests
             Assert.Equal("58", form.cTextBox4.TextStr); // CF bottom: (25·33 + 75·67) / 100 columns, the lower piece where split
 
             // a CF top narrower than CheckLength: its slices stay on one row, the last one gives the column reference
-            tool = NewTool(Image(231, 270, draw: g => g.FillRectangle(Glue, 320, 200, 81, 31)), out flow);
+            tool = NewTool(Image(231, 270, draw: g => g.FillRectangle(Glue, 320, 200, 81, 31)), out _);
             Assert.True(tool.ExeModule());
             Assert.Equal("177", form.cTextBox7.TextStr); // CF bottom's last slice (column 497) less the CF top's column 320
         }
