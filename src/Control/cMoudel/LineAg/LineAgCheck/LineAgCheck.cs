@@ -621,7 +621,7 @@ namespace ZenviNo
                
                 Listregion.Add(checkregion);
                 #region 高宽
-                HTuple points = Cholidregion.HeightWidthRatio(out HTuple phi, out HTuple length1);
+                HTuple height = Cholidregion.HeightWidthRatio(out HTuple width, out HTuple ratio);
                 int ColidLen = 0;
                 int ColidLen0 = 0;
                 for (int i = 0; i < CheckLength; i++)
@@ -631,22 +631,22 @@ namespace ZenviNo
                     Listregion.Add(Transregion);
 
                     HTuple HRow, HCol;
-                    HRegion hXLD = Listregion[i];
-                    HRegion hXLD2 = hXLD.Skeleton();
-                    HRegion hXLD1 = hXLD2.Intersection(Cholidregion);
-                    hXLD1 = hXLD1.Connection();
-                    if (hXLD1.CountObj() > 1)
+                    HRegion slice = Listregion[i];
+                    HRegion sliceLine = slice.Skeleton();
+                    HRegion crossing = sliceLine.Intersection(Cholidregion);
+                    crossing = crossing.Connection();
+                    if (crossing.CountObj() > 1)
                     {
                         int maxarea=0;
                         int k=0;
-                        for (int j = 0; j < hXLD1.CountObj(); j++)
+                        for (int j = 0; j < crossing.CountObj(); j++)
                         {
 
-                            if (maxarea < hXLD1.SelectObj(j + 1).Area) { maxarea = (int)hXLD1.SelectObj(j + 1).Area; k=j; }
+                            if (maxarea < crossing.SelectObj(j + 1).Area) { maxarea = (int)crossing.SelectObj(j + 1).Area; k=j; }
                         }
-                        hXLD1 = hXLD1.SelectObj(k + 1);
+                        crossing = crossing.SelectObj(k + 1);
                     }
-                    hXLD1.GetRegionPoints(out HRow, out HCol);
+                    crossing.GetRegionPoints(out HRow, out HCol);
                     if (HRow.Length > 0)
                     {
                         if (i == CheckLength - 1)
@@ -663,7 +663,7 @@ namespace ZenviNo
                 }
                 ArgCollid0 = ColidLen0 / Listcolid.Count;
 
-                UI_LineAGcheck.Instance.cTextBox12.TextStr = (points * Scalepix).ToString();
+                UI_LineAGcheck.Instance.cTextBox12.TextStr = (height * Scalepix).ToString();
                 UI_LineAGcheck.Instance.cTextBox13.TextStr = (ArgCollid0 * Scalepix).ToString();
                 #endregion
                 hHomMat2D = null;
@@ -701,8 +701,8 @@ namespace ZenviNo
                 if (Listcolid == null) Listcolid = new List<double>(); else Listcolid.Clear();
                 Listregion.Add(checkregion);
                 #region 高宽
-                HTuple points = Cholidregion.HeightWidthRatio(out HTuple phi, out HTuple length1);
-                Arglen1 = phi;
+                HTuple height = Cholidregion.HeightWidthRatio(out HTuple width, out HTuple ratio);
+                Arglen1 = width;
                 double Collid4Y = 0;
                 int ColidLen4 = 0;
                 int ColidLen40 = 0;
@@ -714,22 +714,22 @@ namespace ZenviNo
                     Listregion.Add(Transregion);
 
                     HTuple HRow, HCol;
-                    HRegion hXLD = Listregion[i];
-                    HRegion hXLD2 = hXLD.Skeleton();
-                    HRegion hXLD1 = hXLD2.Intersection(Cholidregion);
-                    hXLD1 = hXLD1.Connection();
-                    if (hXLD1.CountObj() >1)
+                    HRegion slice = Listregion[i];
+                    HRegion sliceLine = slice.Skeleton();
+                    HRegion crossing = sliceLine.Intersection(Cholidregion);
+                    crossing = crossing.Connection();
+                    if (crossing.CountObj() >1)
                     {
                         int maxarea = 0;
                         int k = 0;
-                        for (int j = 0; j < hXLD1.CountObj(); j++)
+                        for (int j = 0; j < crossing.CountObj(); j++)
                         {
 
-                            if (maxarea < hXLD1.SelectObj(j + 1).Area) { maxarea = (int)hXLD1.SelectObj(j + 1).Area; k = j; }
+                            if (maxarea < crossing.SelectObj(j + 1).Area) { maxarea = (int)crossing.SelectObj(j + 1).Area; k = j; }
                         }
-                        hXLD1 = hXLD1.SelectObj(k + 1);
+                        crossing = crossing.SelectObj(k + 1);
                     }
-                    hXLD1.GetRegionPoints(out HRow, out HCol);
+                    crossing.GetRegionPoints(out HRow, out HCol);
                     if (HRow.Length > 0)
                     {
                         if (CheckLength - 1 == i)
@@ -893,8 +893,8 @@ namespace ZenviNo
                 hRConts = Genxld(rowBegin4, colBegion4, rowEnd4, colEnd4);
                 foreach (HXLDCont item in hRConts)
                 {
-                    HRegion hXLD2 = (HRegion)item;
-                    threshold3 = Cholidregion4.Intersection(hXLD2);
+                    HRegion edge = (HRegion)item;
+                    threshold3 = Cholidregion4.Intersection(edge);
 
                     double p0Area = threshold3.AreaCenter(out double p0Row, out double p0Column);
 
