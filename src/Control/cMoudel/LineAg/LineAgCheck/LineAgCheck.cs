@@ -1551,9 +1551,9 @@ namespace ZenviNo
                         }
                         else
                         {
-                            HRegion homMat2D = new HRegion();
-                            HRegion region111 = new HRegion();
-                            HRegion region222 = new HRegion();
+                            HRegion stepBand = new HRegion();
+                            HRegion leftExit = new HRegion();
+                            HRegion rightExit = new HRegion();
                             if (region4 != null && region4.IsInitialized())
                             {
                                 double maxarea0 = 0;
@@ -1566,10 +1566,10 @@ namespace ZenviNo
                                         tempregion = Cholidregion0.SelectObj(i + 1);
                                     }
                                 }
-                                homMat2D.GenRectangle1(rowBegin4 - 5, colBegion0, rowBegin4 + 5, colEnd0);
-                                region111.GenRectangle1(rowBegin4 - 25, colBegion0, rowBegin4 + 25, colBegion0 + 10);
-                                region222.GenRectangle1(rowBegin4 - 25, colEnd0 - 10, rowBegin4 + 25, colEnd0);
-                                tempputImage0 = intputImage.ReduceDomain(homMat2D);
+                                stepBand.GenRectangle1(rowBegin4 - 5, colBegion0, rowBegin4 + 5, colEnd0);
+                                leftExit.GenRectangle1(rowBegin4 - 25, colBegion0, rowBegin4 + 25, colBegion0 + 10);
+                                rightExit.GenRectangle1(rowBegin4 - 25, colEnd0 - 10, rowBegin4 + 25, colEnd0);
+                                tempputImage0 = intputImage.ReduceDomain(stepBand);
                                 threshold1 = tempputImage0.Threshold(Minthron, Maxthron);
                                 threshold2 = threshold1.ErosionRectangle1(1, 11);
                                 threshold2 = threshold2.DilationRectangle1(11, 11);
@@ -1601,29 +1601,29 @@ namespace ZenviNo
                                         break;
                                 }
                                 Runexstate = false;
-                                double maxheigh = 0;
+                                double maxArea = 0;
                                 for (int i = 0; i < Cholidregion0.CountObj(); i++)
                                 {
                                     tolAear = Cholidregion0.SelectObj(i + 1).Area;
-                                    if (maxheigh < tolAear) maxheigh = tolAear;
+                                    if (maxArea < tolAear) maxArea = tolAear;
                                 }
                                 for (int i = 0; i < Cholidregion0.CountObj(); i++)
                                 {
-                                    if (maxheigh != Cholidregion0.SelectObj(i + 1).Area)
+                                    if (maxArea != Cholidregion0.SelectObj(i + 1).Area)
                                         temprengion.Add(Cholidregion0.SelectObj(i + 1));
                                 }
                             }
                             else
                             {
-                                int Aear_100 = 0;
+                                int outCount = 0;
                                 HRegion threshold3 = new HRegion();
                                 hRConts = Genxld(rowBegin0, colBegion0, rowEnd0, colEnd0);
                                 for (int z = 0; z < hRConts.Count; z++)
                                 {
                                     threshold3 = Cholidregion0.Intersection((HRegion)hRConts[z]);
                                     double p0Area = threshold3.AreaCenter(out double p0Row, out double p0Column);
-                                    int inLeft = region111.TestRegionPoint(p0Row, p0Column);
-                                    int inRight = region222.TestRegionPoint(p0Row, p0Column);
+                                    int inLeft = leftExit.TestRegionPoint(p0Row, p0Column);
+                                    int inRight = rightExit.TestRegionPoint(p0Row, p0Column);
                                     if (p0Area > 0 && inLeft + inRight != 1)
                                     {
                                         if (UI_LineAGcheck.Instance.Visible)
@@ -1637,11 +1637,11 @@ namespace ZenviNo
                                             }
                                         }
                                         AddOutPutParam("整体胶路超出点胶区域", DataType.HRegion.ToString(), threshold3);
-                                        Aear_100++;
+                                        outCount++;
                                         Painrgb(threshold3, 255, 0, 0);
                                     }
                                 }
-                                if (Aear_100 > 0)
+                                if (outCount > 0)
                                 {
                                     switch (Machine.language)
                                     {
@@ -1928,9 +1928,9 @@ namespace ZenviNo
 
                                 AddOutPutParam("胶体宽度", DataType.String.ToString(), outputstring4String);
                             }
-                            homMat2D.Dispose();
-                            region111.Dispose();
-                            region222.Dispose();
+                            stepBand.Dispose();
+                            leftExit.Dispose();
+                            rightExit.Dispose();
                         }
 
                     }
@@ -2031,16 +2031,16 @@ namespace ZenviNo
                                 }
                                 Runexstate = false;
 
-                                double maxheigh = 0;
+                                double maxArea = 0;
                                 for (int i = 0; i < Cholidregion3.CountObj(); i++)
                                 {
                                     Aear1 = Cholidregion3.SelectObj(i + 1).Area;
-                                    if (maxheigh < Aear1) maxheigh = Aear1;
+                                    if (maxArea < Aear1) maxArea = Aear1;
                                 }
                                 for (int i = 0; i < Cholidregion3.CountObj(); i++)
                                 {
 
-                                    if (maxheigh != Cholidregion3.SelectObj(i + 1).Area)
+                                    if (maxArea != Cholidregion3.SelectObj(i + 1).Area)
                                         temprengion.Add(Cholidregion3.SelectObj(i + 1));
                                 }
                             }
@@ -2259,7 +2259,7 @@ namespace ZenviNo
                             }
                             else if (count > 1)
                             {
-                                double maxheigh = 0;
+                                double maxArea = 0;
                                 int Icount = 0;
 
                                 for (int i = 0; i < count; i++)
@@ -2267,9 +2267,9 @@ namespace ZenviNo
                                     HRegion threshold5 = Cholidregion4.SelectObj(i + 1);
                                     threshold5.AreaCenter(out double p0Row, out double p0Column);
                                     Aear2 = threshold5.Area;
-                                    if (maxheigh < Aear2)
+                                    if (maxArea < Aear2)
                                     {
-                                        maxheigh = Aear2;
+                                        maxArea = Aear2;
                                         k = i;
                                     }
                                     threshold5.HeightWidthRatio(out HTuple width5, out HTuple ratio5);
@@ -2292,7 +2292,7 @@ namespace ZenviNo
                                     for (int i = 0; i < Cholidregion4.CountObj(); i++)
                                     {
                                         Cholidregion4.SelectObj(i + 1).AreaCenter(out double p0Row, out double p0Column);
-                                        if (maxheigh != Cholidregion4.SelectObj(i + 1).Area)
+                                        if (maxArea != Cholidregion4.SelectObj(i + 1).Area)
                                         {
                                             if (row < p0Row && p0Row < row1 && col < p0Column)
                                             {
