@@ -1102,12 +1102,12 @@ namespace ZenviNo
 
                         try
                         {
-                            HOperatorSet.AffineTransPixel(homMat2D, RrowBegin0, RcolBegion0, out HTuple transrow0, out HTuple transColumn0);
-                            HOperatorSet.AffineTransPixel(homMat2D, RrowEnd0, RcolEnd0, out HTuple transrow10, out HTuple transColumn20);
-                            rowBegin0 = transrow0;
-                            colBegion0 = transColumn0;
-                            rowEnd0 = transrow10;
-                            colEnd0 = transColumn20;
+                            HOperatorSet.AffineTransPixel(homMat2D, RrowBegin0, RcolBegion0, out HTuple beginRow, out HTuple beginColumn);
+                            HOperatorSet.AffineTransPixel(homMat2D, RrowEnd0, RcolEnd0, out HTuple endRow, out HTuple endColumn);
+                            rowBegin0 = beginRow;
+                            colBegion0 = beginColumn;
+                            rowEnd0 = endRow;
+                            colEnd0 = endColumn;
                         }
                         catch (Exception ex)
                         {
@@ -1152,12 +1152,12 @@ namespace ZenviNo
                     {
                         try
                         {
-                            HOperatorSet.AffineTransPixel(homMat2D, RrowBegin3, RcolBegion3, out HTuple transrow3, out HTuple transColumn3);
-                            HOperatorSet.AffineTransPixel(homMat2D, RrowEnd3, RcolEnd3, out HTuple transrow13, out HTuple transColumn23);
-                            rowBegin3 = transrow3;
-                            colBegion3 = transColumn3;
-                            rowEnd3 = transrow13;
-                            colEnd3 = transColumn23;
+                            HOperatorSet.AffineTransPixel(homMat2D, RrowBegin3, RcolBegion3, out HTuple beginRow, out HTuple beginColumn);
+                            HOperatorSet.AffineTransPixel(homMat2D, RrowEnd3, RcolEnd3, out HTuple endRow, out HTuple endColumn);
+                            rowBegin3 = beginRow;
+                            colBegion3 = beginColumn;
+                            rowEnd3 = endRow;
+                            colEnd3 = endColumn;
                         }
                         catch (Exception ex)
                         {
@@ -1201,12 +1201,12 @@ namespace ZenviNo
                     {
                         try
                         {
-                            HOperatorSet.AffineTransPixel(homMat2D, RrowBegin4, RcolBegion4, out HTuple transrow4, out HTuple transColumn4);
-                            HOperatorSet.AffineTransPixel(homMat2D, RrowEnd4, RcolEnd4, out HTuple transrow14, out HTuple transColumn24);
-                            rowBegin4 = transrow4;
-                            colBegion4 = transColumn4;
-                            rowEnd4 = transrow14;
-                            colEnd4 = transColumn24;
+                            HOperatorSet.AffineTransPixel(homMat2D, RrowBegin4, RcolBegion4, out HTuple beginRow, out HTuple beginColumn);
+                            HOperatorSet.AffineTransPixel(homMat2D, RrowEnd4, RcolEnd4, out HTuple endRow, out HTuple endColumn);
+                            rowBegin4 = beginRow;
+                            colBegion4 = beginColumn;
+                            rowEnd4 = endRow;
+                            colEnd4 = endColumn;
                         }
                         catch (Exception ex)
                         {
@@ -1252,11 +1252,11 @@ namespace ZenviNo
                         {
                             if (ColidFollow)
                             {
-                                HObject oebject;
+                                HObject affineRegion;
 
-                                HOperatorSet.AffineTransRegion(this.final_region, out oebject, homMat2D, "nearest_neighbor");
-                                final_region = new HRegion(oebject);
-                                oebject.Dispose();
+                                HOperatorSet.AffineTransRegion(this.final_region, out affineRegion, homMat2D, "nearest_neighbor");
+                                final_region = new HRegion(affineRegion);
+                                affineRegion.Dispose();
                             }
                         }
                         catch (Exception ex)
@@ -2735,13 +2735,13 @@ namespace ZenviNo
                     {
 
                         {
-                            HOperatorSet.AffineTransPixel(homMat2D, RrowBegin0, RcolBegion0, out HTuple transrow6, out HTuple transColumn);
-                            HOperatorSet.AffineTransPixel(homMat2D, RrowEnd0, RcolEnd0, out HTuple transrow7, out HTuple transColumn2);
+                            HOperatorSet.AffineTransPixel(homMat2D, RrowBegin0, RcolBegion0, out HTuple beginRow, out HTuple beginColumn);
+                            HOperatorSet.AffineTransPixel(homMat2D, RrowEnd0, RcolEnd0, out HTuple endRow, out HTuple endColumn);
 
-                            RrowBegin0 = transrow6;
-                            RcolBegion0 = transColumn;
-                            RrowEnd0 = transrow7;
-                            RcolEnd0 = transColumn2;
+                            RrowBegin0 = beginRow;
+                            RcolBegion0 = beginColumn;
+                            RrowEnd0 = endRow;
+                            RcolEnd0 = endColumn;
                             region0.GenRectangle1(RrowBegin0, RcolBegion0, RrowEnd0, RcolEnd0);
                         }
 
@@ -2750,13 +2750,13 @@ namespace ZenviNo
                     {
 
                         {
-                            HOperatorSet.AffineTransPixel(homMat2D, RrowBegin3, RcolBegion3, out HTuple transrow6, out HTuple transColumn);
-                            HOperatorSet.AffineTransPixel(homMat2D, RrowEnd3, RcolEnd3, out HTuple transrow7, out HTuple transColumn2);
+                            HOperatorSet.AffineTransPixel(homMat2D, RrowBegin3, RcolBegion3, out HTuple beginRow, out HTuple beginColumn);
+                            HOperatorSet.AffineTransPixel(homMat2D, RrowEnd3, RcolEnd3, out HTuple endRow, out HTuple endColumn);
 
-                            RrowBegin3 = transrow6;
-                            RcolBegion3 = transColumn;
-                            RrowEnd3 = transrow7;
-                            RcolEnd3 = transColumn2;
+                            RrowBegin3 = beginRow;
+                            RcolBegion3 = beginColumn;
+                            RrowEnd3 = endRow;
+                            RcolEnd3 = endColumn;
                             region3.GenRectangle1(RrowBegin3, RcolBegion3, RrowEnd3, RcolEnd3);
                         }
 
@@ -2765,13 +2765,13 @@ namespace ZenviNo
                     {
 
                         {
-                            HOperatorSet.AffineTransPixel(homMat2D, RrowBegin4, RcolBegion4, out HTuple transrow6, out HTuple transColumn);
-                            HOperatorSet.AffineTransPixel(homMat2D, RrowEnd4, RcolEnd4, out HTuple transrow7, out HTuple transColumn2);
+                            HOperatorSet.AffineTransPixel(homMat2D, RrowBegin4, RcolBegion4, out HTuple beginRow, out HTuple beginColumn);
+                            HOperatorSet.AffineTransPixel(homMat2D, RrowEnd4, RcolEnd4, out HTuple endRow, out HTuple endColumn);
 
-                            RrowBegin4 = transrow6;
-                            RcolBegion4 = transColumn;
-                            RrowEnd4 = transrow7;
-                            RcolEnd4 = transColumn2;
+                            RrowBegin4 = beginRow;
+                            RcolBegion4 = beginColumn;
+                            RrowEnd4 = endRow;
+                            RcolEnd4 = endColumn;
                             region4.GenRectangle1(RrowBegin4, RcolBegion4, RrowEnd4, RcolEnd4);
                         }
 
