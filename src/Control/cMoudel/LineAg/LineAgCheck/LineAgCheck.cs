@@ -2801,9 +2801,9 @@ namespace ZenviNo
                     }
                 try
                 {
-                    MoudelJson mou = new MoudelJson("Moudel.json");
-                    string Name3 = "LineAgCheck";
-                    Projectname=mou.GetText(Name3, "projectname");
+                    MoudelJson settings = new MoudelJson("Moudel.json");
+                    string section = "LineAgCheck";
+                    Projectname=settings.GetText(section, "projectname");
                     if (Projectname != "fenbezo")
                     {
                         UI_LineAGcheck.Instance.lenpanel.Visible = true;
@@ -2816,24 +2816,24 @@ namespace ZenviNo
                         UI_LineAGcheck.Instance.areapanel.Enabled = false;
                         UI_LineAGcheck.Instance.button11.Visible = true;
                     }
-                    tolMinacear = mou.GetDouble(Name3, "tolMinacear");
-                    tolMaxacear = mou.GetDouble(Name3, "tolMaxacear");
+                    tolMinacear = settings.GetDouble(section, "tolMinacear");
+                    tolMaxacear = settings.GetDouble(section, "tolMaxacear");
 
-                    Minacear0 = mou.GetDouble(Name3, "Minacear0");
-                    Minacear1 = mou.GetDouble(Name3, "Minacear1");
-                    Min_Threshold = mou.GetDouble(Name3, "Min_Threshold");
-                    Max_Threshold = mou.GetDouble(Name3, "Max_Threshold");
-                    Min_inner_radius = mou.GetDouble(Name3, "Min_inner_radius");
-                    Max_inner_radius = mou.GetDouble(Name3, "Max_inner_radius");
-                    Min_area = mou.GetDouble(Name3, "Min_area");
-                    Kminacear = mou.GetDouble(Name3, "Kminacear");
-                    Kminthron = mou.GetDouble(Name3, "Kminthron");
-                    KminCir = mou.GetDouble(Name3, "KminCir");
-                    Polarizerds = mou.GetDouble(Name3, "Polarizerds");
-                    CheckOk = Convert.ToBoolean(mou.GetInt(Name3, "CheckOk"));
-                    Scalenum = mou.GetDouble(Name3, "Scalenum");
-                    lenpane= mou.GetDouble(Name3, "lenpanel");
-                    boolR= mou.GetDouble(Name3, "boolR");
+                    Minacear0 = settings.GetDouble(section, "Minacear0");
+                    Minacear1 = settings.GetDouble(section, "Minacear1");
+                    Min_Threshold = settings.GetDouble(section, "Min_Threshold");
+                    Max_Threshold = settings.GetDouble(section, "Max_Threshold");
+                    Min_inner_radius = settings.GetDouble(section, "Min_inner_radius");
+                    Max_inner_radius = settings.GetDouble(section, "Max_inner_radius");
+                    Min_area = settings.GetDouble(section, "Min_area");
+                    Kminacear = settings.GetDouble(section, "Kminacear");
+                    Kminthron = settings.GetDouble(section, "Kminthron");
+                    KminCir = settings.GetDouble(section, "KminCir");
+                    Polarizerds = settings.GetDouble(section, "Polarizerds");
+                    CheckOk = Convert.ToBoolean(settings.GetInt(section, "CheckOk"));
+                    Scalenum = settings.GetDouble(section, "Scalenum");
+                    lenpane= settings.GetDouble(section, "lenpanel");
+                    boolR= settings.GetDouble(section, "boolR");
                 }
                 catch (Exception ex)
                 {
@@ -2960,32 +2960,32 @@ namespace ZenviNo
             }
             try
             {
-                MoudelJson mou = new MoudelJson("Moudel.json");
-                string Name3 = "LineAgCheck";
-                Projectname = mou.GetText(Name3, "projectname");
-                tolMinacear = mou.GetDouble(Name3, "tolMinacear");
-                tolMaxacear = mou.GetDouble(Name3, "tolMaxacear");
+                MoudelJson settings = new MoudelJson("Moudel.json");
+                string section = "LineAgCheck";
+                Projectname = settings.GetText(section, "projectname");
+                tolMinacear = settings.GetDouble(section, "tolMinacear");
+                tolMaxacear = settings.GetDouble(section, "tolMaxacear");
 
-                Minacear0 = mou.GetDouble(Name3, "Minacear0");
-                Minacear1 = mou.GetDouble(Name3, "Minacear1");
-                Min_Threshold = mou.GetDouble(Name3, "Min_Threshold");
-                Max_Threshold = mou.GetDouble(Name3, "Max_Threshold");
-                Min_inner_radius = mou.GetDouble(Name3, "Min_inner_radius");
-                Max_inner_radius = mou.GetDouble(Name3, "Max_inner_radius");
-                Min_area = mou.GetDouble(Name3, "Min_area");
-                Kminacear = mou.GetDouble(Name3, "Kminacear");
-                Kminthron = mou.GetDouble(Name3, "Kminthron");
-                KminCir = mou.GetDouble(Name3, "KminCir");
-                Polarizerds = mou.GetDouble(Name3, "Polarizerds");
-                CheckOk = Convert.ToBoolean(mou.GetInt(Name3, "CheckOk"));
-                CheckLength = Convert.ToInt32(mou.GetDouble(Name3, "CheckLength"));
-                Scalenum = mou.GetDouble(Name3, "Scalenum");
+                Minacear0 = settings.GetDouble(section, "Minacear0");
+                Minacear1 = settings.GetDouble(section, "Minacear1");
+                Min_Threshold = settings.GetDouble(section, "Min_Threshold");
+                Max_Threshold = settings.GetDouble(section, "Max_Threshold");
+                Min_inner_radius = settings.GetDouble(section, "Min_inner_radius");
+                Max_inner_radius = settings.GetDouble(section, "Max_inner_radius");
+                Min_area = settings.GetDouble(section, "Min_area");
+                Kminacear = settings.GetDouble(section, "Kminacear");
+                Kminthron = settings.GetDouble(section, "Kminthron");
+                KminCir = settings.GetDouble(section, "KminCir");
+                Polarizerds = settings.GetDouble(section, "Polarizerds");
+                CheckOk = Convert.ToBoolean(settings.GetInt(section, "CheckOk"));
+                CheckLength = Convert.ToInt32(settings.GetDouble(section, "CheckLength"));
+                Scalenum = settings.GetDouble(section, "Scalenum");
                 if(Scalenum<100)
                 {
                     Scalenum= 1000;
                 }
-                lenpane = mou.GetDouble(Name3, "lenpanel");
-                boolR = mou.GetDouble(Name3, "boolR");
+                lenpane = settings.GetDouble(section, "lenpanel");
+                boolR = settings.GetDouble(section, "boolR");
                 if (CheckLength == -1)
                 {
                     CheckLength = 50;
