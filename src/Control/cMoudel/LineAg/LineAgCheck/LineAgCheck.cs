@@ -68,7 +68,7 @@ namespace ZenviNo
         internal double RcolBegion4;
         internal double RrowEnd4;
 
-        private static Thread ttt;
+        private static Thread saveThread;
         private int row;
         private int col;
         private int row1;
@@ -107,11 +107,11 @@ namespace ZenviNo
         #region 输入参数
         internal string Linkstring;
         [NonSerialized]
-        private object sender2 = new object();
+        private object cameraOutput = new object();
         [NonSerialized]
-        private object sender = new object();
+        private object imageOutput = new object();
         [NonSerialized]
-        private object sender1 = new object();
+        private object positionOutput = new object();
         internal string Linkstring1 = null;
         #endregion
         #region 点集合
@@ -326,16 +326,16 @@ namespace ZenviNo
                     switch (Machine.language)
                     {
                         case Language.Chinese:
-                            sender2 = unitCell.GeOutPutParamByName(@"Camer.图像", DataType.HImage);
+                            cameraOutput = unitCell.GeOutPutParamByName(@"Camer.图像", DataType.HImage);
                             break;
                         case Language.English:
-                            sender2 = unitCell.GeOutPutParamByName(@"采集图像.图像", DataType.HImage);
+                            cameraOutput = unitCell.GeOutPutParamByName(@"采集图像.图像", DataType.HImage);
                             break;
                         case Language.Japanese:
-                            sender2 = unitCell.GeOutPutParamByName(@"画像を収集する.图像", DataType.HImage);
+                            cameraOutput = unitCell.GeOutPutParamByName(@"画像を収集する.图像", DataType.HImage);
                             break;
                     }
-                    OriginImage = (HImage)sender2;
+                    OriginImage = (HImage)cameraOutput;
                 }
                 catch (Exception ex)
                 {
@@ -357,15 +357,15 @@ namespace ZenviNo
                 {
                     Linkstring = Machine.TranslationStr(Linkstring);
                     DataType dataType = UI_LineAGcheck.Instance.linkControls1.DataType;
-                    sender = unitCell.GeOutPutParamByName(Linkstring, dataType);
-                    intputImage = (HImage)sender;
+                    imageOutput = unitCell.GeOutPutParamByName(Linkstring, dataType);
+                    intputImage = (HImage)imageOutput;
                 }
                 if (Linkstring1 != null)
                 {
                     Linkstring1 = Machine.TranslationStr(Linkstring1);
                     DataType dataType1 = UI_LineAGcheck.Instance.linkControls2.DataType;
-                    sender1 = unitCell.GeOutPutParamByName(Linkstring1, dataType1);
-                    if (sender1 == null)
+                    positionOutput = unitCell.GeOutPutParamByName(Linkstring1, dataType1);
+                    if (positionOutput == null)
                     {
                         switch (Machine.language)
                         {
@@ -385,7 +385,7 @@ namespace ZenviNo
                     {
                         try
                         {
-                            L_result0 = (List<XYU>)sender1;
+                            L_result0 = (List<XYU>)positionOutput;
                             if (L_result0.Count > 0)
                             {
                                 point1.Point.X = L_result0[0].Point.X;
@@ -395,7 +395,7 @@ namespace ZenviNo
                         }
                         catch
                         {
-                            L_result1 = (XYU)sender1;
+                            L_result1 = (XYU)positionOutput;
                             L_result0.Add(L_result1);
                             point1.Point.X = L_result1.Point.X;
                             point1.Point.Y = L_result1.Point.Y;
@@ -2661,11 +2661,11 @@ namespace ZenviNo
                         }
                     }
                 }
-                if ((ttt == null) || !ttt.IsAlive)
+                if ((saveThread == null) || !saveThread.IsAlive)
                 {
-                    ttt = new Thread(()=>  SaveImg(Runexstate));
-                    ttt.IsBackground = true;
-                    ttt.Start();
+                    saveThread = new Thread(()=>  SaveImg(Runexstate));
+                    saveThread.IsBackground = true;
+                    saveThread.Start();
                 }
                 #endregion
                 AddOutPutParam("模块运行状态", DataType.Boolean.ToString(), Runexstate);
