@@ -23,17 +23,17 @@ namespace ZenviNo
         internal Boolean CheckOk = false;   
         #region 图片句柄
         [NonSerialized]
-        internal HImage intputImage;
+        internal HImage inputImage;
         [NonSerialized]
         internal HImage OriginImage;
         [NonSerialized]
         internal HImage ResultImage;
         [NonSerialized]
-        private HImage tempputImage0;
+        private HImage reducedImage0;
         [NonSerialized]
-        private HImage tempputImage3;
+        private HImage reducedImage3;
         [NonSerialized]
-        private HImage tempputImage4;
+        private HImage reducedImage4;
         #endregion
         #region 变量
         internal double rowBegin0;
@@ -358,7 +358,7 @@ namespace ZenviNo
                     Linkstring = Machine.TranslationStr(Linkstring);
                     DataType dataType = UI_LineAGcheck.Instance.linkControls1.DataType;
                     imageOutput = unitCell.GeOutPutParamByName(Linkstring, dataType);
-                    intputImage = (HImage)imageOutput;
+                    inputImage = (HImage)imageOutput;
                 }
                 if (Linkstring1 != null)
                 {
@@ -403,13 +403,13 @@ namespace ZenviNo
                         }
                     }
                 }
-                if (intputImage != null)
+                if (inputImage != null)
                 {
                     if (UI_LineAGcheck.Instance.Visible)
                     {
                         if (unitCell.jobName == Cthread.FindJobByName(UI_Tool.M_instance.jobView.SelectedNode.Text).jobName)
                         {
-                            UI_LineAGcheck.Instance.hWindow_Final1.HobjectToHimage(intputImage);
+                            UI_LineAGcheck.Instance.hWindow_Final1.HobjectToHimage(inputImage);
                         }
                     }
                 }
@@ -457,8 +457,8 @@ namespace ZenviNo
             HTuple homMat2DAffine;
             HOperatorSet.VectorAngleToRigid(0, 0, 0, 0, 0, homMat2D, out homMat2DAffine);
             HObject hObject = new HObject();
-            HOperatorSet.AffineTransImage(intputImage, out hObject, homMat2DAffine, "constant", "false");
-            intputImage = new HImage(hObject);
+            HOperatorSet.AffineTransImage(inputImage, out hObject, homMat2DAffine, "constant", "false");
+            inputImage = new HImage(hObject);
         }
       
         #endregion
@@ -515,7 +515,7 @@ namespace ZenviNo
             try
             {
                 string Productstring = string.Empty;
-                string Opeatorstring = string.Empty;
+                string Operatorstring = string.Empty;
                 string Imgindex = string.Empty;
                 if (Imgid == null)
                 {
@@ -527,27 +527,27 @@ namespace ZenviNo
                     if (result.Length == 3)
                     {
                         Productstring = result[0];
-                        Opeatorstring = result[1];
+                        Operatorstring = result[1];
                         Imgindex = result[2];
                     }
                 }
                 else
                 {
                     Productstring = Project.Instance.configuration.ProgramTitle0;
-                    Opeatorstring = this.Operatname;
+                    Operatorstring = this.Operatname;
                     Imgindex = this.Imgid;
                     if (Productstring == null )
                     {
                         Productstring = "None";
-                        Opeatorstring = "None";
+                        Operatorstring = "None";
                         Imgindex = "None";
                     }
                 }
                 string nowtime = DateTime.Now.ToLongDateString().ToString();
-                string directoryPath0 = Path.Combine(this.imageSavePath, nowtime, Productstring, Opeatorstring, "Origin", "OK");
-                string directoryPath1 = Path.Combine(this.imageSavePath, nowtime, Productstring, Opeatorstring, "Origin", "NG");
-                string directoryPath2 = Path.Combine(this.imageSavePath, nowtime, Productstring, Opeatorstring, "Result", "OK");
-                string directoryPath3 = Path.Combine(this.imageSavePath, nowtime, Productstring, Opeatorstring, "Result", "NG");
+                string directoryPath0 = Path.Combine(this.imageSavePath, nowtime, Productstring, Operatorstring, "Origin", "OK");
+                string directoryPath1 = Path.Combine(this.imageSavePath, nowtime, Productstring, Operatorstring, "Origin", "NG");
+                string directoryPath2 = Path.Combine(this.imageSavePath, nowtime, Productstring, Operatorstring, "Result", "OK");
+                string directoryPath3 = Path.Combine(this.imageSavePath, nowtime, Productstring, Operatorstring, "Result", "NG");
                 if (!Directory.Exists(directoryPath0))
                 {
                     Directory.CreateDirectory(directoryPath0);
@@ -774,7 +774,7 @@ namespace ZenviNo
                     UI_Out.M_instance.Output("CF下台阶上边沿超出检测范围", Color.Red);
 
                     sts += "/CF下台阶上边沿超出检测范围";
-                    Painrgb(tempregion, 255, 0, 0);
+                    PaintRgb(tempregion, 255, 0, 0);
                     CheckIN = false;
                 }
                 #endregion
@@ -851,7 +851,7 @@ namespace ZenviNo
                             }
                         }
                         AddOutPutParam("CF台阶下表面超出点胶区域", DataType.HRegion.ToString(), threshold3);
-                        Painrgb(threshold3, 255, 0, 0);
+                        PaintRgb(threshold3, 255, 0, 0);
                         Icount++;
                     }
                     else
@@ -911,7 +911,7 @@ namespace ZenviNo
                             }
                         }
                         AddOutPutParam("CF台阶下表面超出点胶区域", DataType.HRegion.ToString(), threshold3);
-                        Painrgb(threshold3, 255, 0, 0);
+                        PaintRgb(threshold3, 255, 0, 0);
                         Icount++;
                     }
                     else
@@ -946,7 +946,7 @@ namespace ZenviNo
         }
         #endregion
 
-        internal void Painrgb(HRegion painregion,double r,double g,double b)
+        internal void PaintRgb(HRegion paintRegion,double r,double g,double b)
         {
             HImage hImagered = new HImage();
             HImage hImagegreen= new HImage();
@@ -955,16 +955,16 @@ namespace ZenviNo
             {
                 if ((int)ResultImage.CountChannels() == 1)
                 {
-                    hImagered = ResultImage.PaintRegion(painregion, r, "margin");
-                    hImagegreen = ResultImage.PaintRegion(painregion, g, "margin");
-                    hImageblue = ResultImage.PaintRegion(painregion, b, "margin");
+                    hImagered = ResultImage.PaintRegion(paintRegion, r, "margin");
+                    hImagegreen = ResultImage.PaintRegion(paintRegion, g, "margin");
+                    hImageblue = ResultImage.PaintRegion(paintRegion, b, "margin");
                     ResultImage = hImagered.Compose3(hImagegreen, hImageblue);
                 }
                 else
                 {
                     if((int)ResultImage.CountChannels() == 3)
                     {
-                        ResultImage = ResultImage.PaintRegion(painregion, new HTuple(r, g, b), "margin");
+                        ResultImage = ResultImage.PaintRegion(paintRegion, new HTuple(r, g, b), "margin");
                     }
                 }
             }
@@ -1061,7 +1061,7 @@ namespace ZenviNo
                     RunStatic = false;
                     return false;
                 }                 
-                ResultImage = intputImage.Clone();
+                ResultImage = inputImage.Clone();
                 if (ResultsList == null) ResultsList = new List<CommonResult>();
                 if (ResultsList.Count > 0) ResultsList.Clear();
                 if (unitCell.ResultsDic == null) unitCell.ResultsDic = new Dictionary<string, List<CommonResult>>();
@@ -1074,7 +1074,7 @@ namespace ZenviNo
                     unitCell.ResultsDic[ModuleParam.ModuleName].Clear();
                 }
                 temprengion.Clear();
-                if (intputImage == null)
+                if (inputImage == null)
                 {
                     switch (Machine.language)
                     {
@@ -1501,16 +1501,16 @@ namespace ZenviNo
                                 differenceregion.GenRectangle1(rowEnd4, colBegion0, rowEnd0, colEnd0);
                                 differenceregion = region0.Difference(differenceregion);
                             }
-                            tempputImage0 = intputImage.ReduceDomain(differenceregion);
+                            reducedImage0 = inputImage.ReduceDomain(differenceregion);
                             differenceregion.Dispose();
                         }
                         catch
                         {
-                            tempputImage0 = intputImage.ReduceDomain(region0);
+                            reducedImage0 = inputImage.ReduceDomain(region0);
                             differenceregion.Dispose();
                         }
 
-                        threshold0 = tempputImage0.Threshold(Minthron, Maxthron);
+                        threshold0 = reducedImage0.Threshold(Minthron, Maxthron);
                         if (final_region != null && final_region.IsInitialized() && final_region.Area.Length > 0)
                         {
                             if (Colidcheck)
@@ -1569,14 +1569,14 @@ namespace ZenviNo
                                 stepBand.GenRectangle1(rowBegin4 - 5, colBegion0, rowBegin4 + 5, colEnd0);
                                 leftExit.GenRectangle1(rowBegin4 - 25, colBegion0, rowBegin4 + 25, colBegion0 + 10);
                                 rightExit.GenRectangle1(rowBegin4 - 25, colEnd0 - 10, rowBegin4 + 25, colEnd0);
-                                tempputImage0 = intputImage.ReduceDomain(stepBand);
-                                threshold1 = tempputImage0.Threshold(Minthron, Maxthron);
+                                reducedImage0 = inputImage.ReduceDomain(stepBand);
+                                threshold1 = reducedImage0.Threshold(Minthron, Maxthron);
                                 threshold2 = threshold1.ErosionRectangle1(1, 11);
                                 threshold2 = threshold2.DilationRectangle1(11, 11);
                                 threshold1 = threshold1.Difference(threshold2);
                                 threshold0 = tempregion.Difference(threshold1);
-                                tempputImage0 = intputImage.ReduceDomain(threshold0);
-                                threshold0 = tempputImage0.Threshold(Minthron, Maxthron);
+                                reducedImage0 = inputImage.ReduceDomain(threshold0);
+                                threshold0 = reducedImage0.Threshold(Minthron, Maxthron);
                                 threshold0 = threshold0.ClosingCircle(3);
                                 threshold0 = threshold0.OpeningRectangle1(1, 20);
                                 threshold0 = threshold0.Connection();
@@ -1638,7 +1638,7 @@ namespace ZenviNo
                                         }
                                         AddOutPutParam("整体胶路超出点胶区域", DataType.HRegion.ToString(), threshold3);
                                         outCount++;
-                                        Painrgb(threshold3, 255, 0, 0);
+                                        PaintRgb(threshold3, 255, 0, 0);
                                     }
                                 }
                                 if (outCount > 0)
@@ -1981,8 +1981,8 @@ namespace ZenviNo
                         {
                             double p0Area, p0Row;
 
-                            tempputImage3 = intputImage.ReduceDomain(region3);
-                            threshold3 = tempputImage3.Threshold(Minthron, Maxthron);
+                            reducedImage3 = inputImage.ReduceDomain(region3);
+                            threshold3 = reducedImage3.Threshold(Minthron, Maxthron);
                             if (final_region != null && final_region.IsInitialized() && final_region.Area.Length > 0)
                             {
                                 if (Colidcheck)
@@ -2072,7 +2072,7 @@ namespace ZenviNo
                                                         GetImageWindowControl().hwc_imageWindow.DispObj(threshold5, "red");
                                                 }
                                             }
-                                            Painrgb(threshold5, 255, 0, 0);
+                                            PaintRgb(threshold5, 255, 0, 0);
                                             AddOutPutParam("CF上超区域", DataType.HRegion.ToString(), threshold5);
                                             Icount++;
                                         }
@@ -2215,8 +2215,8 @@ namespace ZenviNo
                     {
                         try
                         {
-                            tempputImage4 = intputImage.ReduceDomain(region4);
-                            threshold4 = tempputImage4.Threshold(Minthron, Maxthron);
+                            reducedImage4 = inputImage.ReduceDomain(region4);
+                            threshold4 = reducedImage4.Threshold(Minthron, Maxthron);
                             threshold4 = threshold4.ClosingCircle(3);
                             threshold4 = threshold4.OpeningRectangle1(1, 20);
                             if (final_region != null && final_region.IsInitialized() && final_region.Area.Length > 0)
@@ -2378,8 +2378,8 @@ namespace ZenviNo
                                         }
                                         Cholidregion0 = Cholidregion0.FillUp();
                                         hRegion = hRegion.Difference(Cholidregion0);
-                                        tempputImage0 = intputImage.ReduceDomain(hRegion);
-                                        threshold0 = tempputImage0.Threshold(Min_Threshold, Max_Threshold);
+                                        reducedImage0 = inputImage.ReduceDomain(hRegion);
+                                        threshold0 = reducedImage0.Threshold(Min_Threshold, Max_Threshold);
                                         if (final_region != null && final_region.IsInitialized() && final_region.Area.Length > 0)
                                         {
                                             if (Colidcheck)
@@ -2634,7 +2634,7 @@ namespace ZenviNo
 
                     Cholidregion0 = Cholidregion0.FillUp();
                     AddOutPutParam("胶体轮廓", DataType.HObject.ToString(), Cholidregion0);
-                    Painrgb(Cholidregion0, 255, 128, 0);
+                    PaintRgb(Cholidregion0, 255, 128, 0);
                 }
                 if (UI_LineAGcheck.Instance.Visible)
                 {
@@ -2657,7 +2657,7 @@ namespace ZenviNo
                         for (int i = 0; i < temprengion.Count; i++)
                         {
                             GetImageWindowControl().hwc_imageWindow.DispObj(temprengion[i], "red");
-                            Painrgb(temprengion[i], 255, 0, 0);
+                            PaintRgb(temprengion[i], 255, 0, 0);
                         }
                     }
                 }
