@@ -337,7 +337,7 @@ namespace ZenviNo
                     }
                     OriginImage = (HImage)cameraOutput;
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     switch (Machine.language)
                     {
@@ -454,10 +454,8 @@ namespace ZenviNo
         internal void AffineImg()
         {
             HTuple homMat2D = new HTuple();
-            HTuple homMat2DAffine;
-            HOperatorSet.VectorAngleToRigid(0, 0, 0, 0, 0, homMat2D, out homMat2DAffine);
-            HObject hObject = new HObject();
-            HOperatorSet.AffineTransImage(inputImage, out hObject, homMat2DAffine, "constant", "false");
+            HOperatorSet.VectorAngleToRigid(0, 0, 0, 0, 0, homMat2D, out HTuple homMat2DAffine);
+            HOperatorSet.AffineTransImage(inputImage, out HObject hObject, homMat2DAffine, "constant", "false");
             inputImage = new HImage(hObject);
         }
       
@@ -481,19 +479,19 @@ namespace ZenviNo
                     switch (savetype)
                     {
                         case savetype.day:
-                            if (((now - creationTime).Days > daynum) || ((now - creationTime).Days == daynum))
+                            if (diff >= daynum)
                             {
                                 Directory.Delete(folder, true);  // true 表示递归删除文件夹及其内容
                             }
                             break;
                         case savetype.month:
-                            if ((now - creationTime).Days > daynum * 30)
+                            if (diff > daynum * 30)
                             {
                                 Directory.Delete(folder, true); 
                             }
                             break;
                         case savetype.year:
-                            if ((now - creationTime).Days > daynum * 365)
+                            if (diff > daynum * 365)
                             {
                                 Directory.Delete(folder, true);
                             }
@@ -543,7 +541,7 @@ namespace ZenviNo
                         Imgindex = "None";
                     }
                 }
-                string nowtime = DateTime.Now.ToLongDateString().ToString();
+                string nowtime = DateTime.Now.ToLongDateString();
                 string directoryPath0 = Path.Combine(this.imageSavePath, nowtime, Productstring, Operatorstring, "Origin", "OK");
                 string directoryPath1 = Path.Combine(this.imageSavePath, nowtime, Productstring, Operatorstring, "Origin", "NG");
                 string directoryPath2 = Path.Combine(this.imageSavePath, nowtime, Productstring, Operatorstring, "Result", "OK");
@@ -696,8 +694,7 @@ namespace ZenviNo
                 hHomMat2D.HomMat2dIdentity();
                 int num = (col1 - col) / CheckLength;
                 if (num == 0) num = 1;
-                double Commlength = 0;
-                Commlength = ArgCollid0 /  num;
+                double Commlength = ArgCollid0 /  num;
                 if (Listcolid == null) Listcolid = new List<double>(); else Listcolid.Clear();
                 Listregion.Add(checkregion);
                 #region 高宽
@@ -1042,8 +1039,7 @@ namespace ZenviNo
                     RunStatic = false;
                     return false;
                 }               
-                Boolean IntPutOk = Getdata();
-                if (!IntPutOk)
+                if (!Getdata())
                 {
                     switch (Machine.language)
                     {
@@ -1095,8 +1091,7 @@ namespace ZenviNo
                 #region 定位仿射
                 if (point1.Point.X != 0)
                 {
-                    HTuple homMat2D = new HTuple();
-                    HOperatorSet.VectorAngleToRigid(templatePose[0].Point.X, templatePose[0].Point.Y, templatePose[0].U, point1.Point.X, point1.Point.Y, point1.U, out homMat2D);
+                    HOperatorSet.VectorAngleToRigid(templatePose[0].Point.X, templatePose[0].Point.Y, templatePose[0].U, point1.Point.X, point1.Point.Y, point1.U, out HTuple homMat2D);
                     if (region0 != null && region0.IsInitialized())
                     {
 
@@ -1252,9 +1247,7 @@ namespace ZenviNo
                         {
                             if (ColidFollow)
                             {
-                                HObject affineRegion;
-
-                                HOperatorSet.AffineTransRegion(this.final_region, out affineRegion, homMat2D, "nearest_neighbor");
+                                HOperatorSet.AffineTransRegion(this.final_region, out HObject affineRegion, homMat2D, "nearest_neighbor");
                                 final_region = new HRegion(affineRegion);
                                 affineRegion.Dispose();
                             }
@@ -1881,7 +1874,7 @@ namespace ZenviNo
 
                                 }
                             }
-                            string outputstring = string.Concat(string.Concat(new string[]
+                            string outputstring = string.Concat(new string[]
                            {
                                 "100",
                                 ";",
@@ -1893,7 +1886,7 @@ namespace ZenviNo
                                 "整体面积：",
                                (Math.Round(tolAear * Scalepix / Scalenum, 5)).ToString(),
                                "mm"
-                           }));
+                           });
                             AddOutPutParam("整体面积", DataType.String.ToString(), outputstring);
 
                             if (lenpane == 1)
@@ -2105,8 +2098,7 @@ namespace ZenviNo
                                 {
                                     Aear1 = Cholidregion3.AreaCenter(out p0Area, out p0Row);
 
-                                    string ss = string.Empty;
-                                    Runexstate = CheckColid0(Cholidregion3, out ss);
+                                    Runexstate = CheckColid0(Cholidregion3, out string ss);
                                     strshow += ss;
                                     if (Runexstate)
                                     {
@@ -2330,22 +2322,18 @@ namespace ZenviNo
                                     else
                                     {
                                         Cholidregion4 = Cholidregion4.FillUp();
-                                        string Check0 = string.Empty;
-                                        Runexstate = CheckPic(out Check0);
+                                        Runexstate = CheckPic(out string Check0);
                                         strshow += Check0;
-                                        string Check1 = string.Empty;
-                                        Runexstate = CheckColid(Cholidregion4, out Check1);
+                                        Runexstate = CheckColid(Cholidregion4, out string Check1);
                                         strshow += Check1;
                                     }
                                 }
                                 else
                                 {
                                     Cholidregion4 = Cholidregion4.FillUp();
-                                    string Check0 = string.Empty;
-                                    Runexstate = CheckPic(out Check0);
+                                    Runexstate = CheckPic(out string Check0);
                                     strshow += Check0;
-                                    string Check1 = string.Empty;
-                                    Runexstate = CheckColid(Cholidregion4, out Check1);
+                                    Runexstate = CheckColid(Cholidregion4, out string Check1);
                                     strshow += Check1;
 
                                 }
@@ -2354,11 +2342,9 @@ namespace ZenviNo
 
                             {
                                 Cholidregion4 = Cholidregion4.FillUp();
-                                string Check0 = string.Empty;
-                                Runexstate = CheckPic(out Check0);
+                                Runexstate = CheckPic(out string Check0);
                                 strshow += Check0;
-                                string Check1 = string.Empty;
-                                Runexstate = CheckColid(Cholidregion4, out Check1);
+                                Runexstate = CheckColid(Cholidregion4, out string Check1);
                                 strshow += Check1;
                             }
                             if (Runexstate)
@@ -2486,7 +2472,6 @@ namespace ZenviNo
                         }
                     }
                     #region 面积计算
-                    string outputstring1String = string.Empty;
                     string outputstring = string.Concat(new string[]
                     {
                         "60",
@@ -2500,8 +2485,7 @@ namespace ZenviNo
                         (Math.Round(Aear1*Scalepix/1000, 5)).ToString(),
                         "mm"
                     });
-                    string outputstring1 = string.Empty;
-                    string outputstring11 = string.Concat(new string[]
+                    string outputstring1 = string.Concat(new string[]
                     {
                         "80",
                         ";",
@@ -2514,7 +2498,6 @@ namespace ZenviNo
                         (Math.Round(Aear2*Scalepix/1000, 5)).ToString(),
                         "mm"
                     });
-                    outputstring1 = outputstring11;
                     #endregion
                     #region 面积判别
                     if (Runexstate)
@@ -2598,7 +2581,7 @@ namespace ZenviNo
                 commonResult.Distance = tolAear;
                 commonResult.Q_Width = with;
                 commonResult.Q_Height = heigh;
-                if (strshow == "" || strshow == string.Empty || strshow == null)
+                if (string.IsNullOrEmpty(strshow))
                 {
                     strshow = "OK";
                 }
@@ -2729,8 +2712,7 @@ namespace ZenviNo
                 UI_LineAGcheck.Instance.topmin.Value = cminareaR;
                 if (point1.Point.X != 0)
                 {
-                    HTuple homMat2D;
-                    HOperatorSet.VectorAngleToRigid(templatePose[0].Point.X, templatePose[0].Point.Y, templatePose[0].U, point1.Point.X, point1.Point.Y, point1.U, out homMat2D);
+                    HOperatorSet.VectorAngleToRigid(templatePose[0].Point.X, templatePose[0].Point.Y, templatePose[0].U, point1.Point.X, point1.Point.Y, point1.U, out HTuple homMat2D);
                     if (region0 != null && region0.IsInitialized())
                     {
 
@@ -2890,7 +2872,7 @@ namespace ZenviNo
                 return true;
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
