@@ -1142,7 +1142,7 @@ namespace ZenviNo
                             return false;
                         }
 
-                    };
+                    }
                     if (region3 != null && region3.IsInitialized())
                     {
                         try
@@ -1191,7 +1191,7 @@ namespace ZenviNo
                             return false;
                         }
 
-                    };
+                    }
                     if (region4 != null && region4.IsInitialized())
                     {
                         try
@@ -1240,7 +1240,7 @@ namespace ZenviNo
                             return false;
                         }
 
-                    };
+                    }
                     if (final_region != null && final_region.IsInitialized())
                     {
                         try
@@ -1289,7 +1289,7 @@ namespace ZenviNo
                             return false;
                         }
 
-                    };
+                    }
                     homMat2D.Dispose();
                     homMat2D = null;
                 }
@@ -1303,7 +1303,7 @@ namespace ZenviNo
                         rowEnd0 = RrowEnd0;
                         colEnd0 = RcolEnd0;
 
-                    };
+                    }
                     if (region3 != null && region3.IsInitialized())
                     {
 
@@ -1312,7 +1312,7 @@ namespace ZenviNo
                         rowEnd3 = RrowEnd3;
                         colEnd3 = RcolEnd3;
 
-                    };
+                    }
                     if (region4 != null && region4.IsInitialized())
                     {
 
@@ -1321,7 +1321,7 @@ namespace ZenviNo
                         rowEnd4 = RrowEnd4;
                         colEnd4 = RcolEnd4;
 
-                    };
+                    }
                 }
                 #endregion
                 #region 框合成
