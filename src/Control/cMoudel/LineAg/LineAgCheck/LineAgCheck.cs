@@ -2375,7 +2375,7 @@ namespace ZenviNo
                                         }
                                         threshold0 = threshold0.Connection();
                                         Cholidsan = threshold0.SelectShape("area", "and", Min_area, tolMaxacear);
-                                        Cholidsan = threshold0.SelectShape("inner_radius", "and", Min_inner_radius, Max_inner_radius);
+                                        Cholidsan = Cholidsan.SelectShape("inner_radius", "and", Min_inner_radius, Max_inner_radius);
                                         Aear3 = Cholidsan.CountObj();
                                         if (Aear3 > 0)
                                         {
