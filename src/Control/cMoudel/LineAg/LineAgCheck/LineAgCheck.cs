@@ -2838,9 +2838,9 @@ namespace ZenviNo
                     Log.SaveError(ex);
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                Log.SaveError(ex);
             }
         }
         /// <summary>
